@@ -31,24 +31,31 @@ public class InventoryItemPrototypes {
         .recipe(new ItemRecipePrototype() { cost = 500 })
         .build(),
       new Builder(InventoryItemPrototypeId.Loom, InventoryItemCategory.Building, "Loom")
+        .placedBuildingId(PropPrototypeId.Loom)
         .build(),
       new Builder(InventoryItemPrototypeId.BioVat, InventoryItemCategory.Building, "BioVat")
         .recipe(new ItemRecipePrototype() { cost = 500 })
+        .placedBuildingId(PropPrototypeId.BioVat)
         .build(),
       new Builder(InventoryItemPrototypeId.Cauldron, InventoryItemCategory.Building, "Cauldron")
         .recipe(new ItemRecipePrototype() { cost = 500 })
+        .placedBuildingId(PropPrototypeId.Cauldron)
         .build(),
       new Builder(InventoryItemPrototypeId.Reducer, InventoryItemCategory.Building, "Reducer")
         .recipe(new ItemRecipePrototype() { cost = 500 })
+        .placedBuildingId(PropPrototypeId.Reducer)
         .build(),
       new Builder(InventoryItemPrototypeId.NanitePress, InventoryItemCategory.Building, "NanitePress")
         .recipe(new ItemRecipePrototype() { cost = 500 })
+        .placedBuildingId(PropPrototypeId.NanitePress)
         .build(),
       new Builder(InventoryItemPrototypeId.VendingMachine, InventoryItemCategory.Building, "Vending machine")
         .recipe(new ItemRecipePrototype() { cost = 500 })
+        .placedBuildingId(PropPrototypeId.VendingMachine)
         .build(),
       new Builder(InventoryItemPrototypeId.LightUnit, InventoryItemCategory.Building, "Light Unit")
         .recipe(new ItemRecipePrototype() { cost = 5, requiredResearch = ResearchId.Lights })
+        .placedBuildingId(PropPrototypeId.PlaceableLamp)
         .build(),
       new Builder(InventoryItemPrototypeId.GreenSlate, InventoryItemCategory.UpgradeSlate, "Green upgrade slate")
         .build(),
@@ -118,6 +125,11 @@ public class InventoryItemPrototypes {
 
     public Builder stackMod(int stackMod) {
       prototype.stackMod = stackMod;
+      return this;
+    }
+
+    public Builder placedBuildingId(PropPrototypeId placedBuildingId) {
+      prototype.placedBuildingId = placedBuildingId;
       return this;
     }
 

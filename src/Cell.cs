@@ -1,0 +1,5 @@
+public struct Cell {
+  public bool visited;
+  public bool openRight;
+  public bool openBottom;
+}

@@ -1,0 +1,4 @@
+public struct ConnectionPointNetworkIdentifier {
+  public PropNetworkIdentifier prop;
+  public int index;
+}

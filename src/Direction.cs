@@ -1,0 +1,6 @@
+public enum Direction {
+  Up,
+  Down,
+  Left,
+  Right,
+}

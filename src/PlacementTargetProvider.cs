@@ -1,0 +1,7 @@
+public class PlacementTargetProvider
+{
+    public enum PlacementTypes
+    {
+        Pipes,
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PlayerObject : MonoBehaviour
+{
+    public Camera characterCamera;
+}

@@ -1,0 +1,3 @@
+public struct PropHandle {
+  public int slot;
+}

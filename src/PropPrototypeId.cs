@@ -1,0 +1,12 @@
+public enum PropPrototypeId {
+  None = 0,
+  BioVat,
+  Reducer,
+  Loom,
+  NanitePress,
+  Cauldron,
+  VendingMachine,
+  PlaceableLamp,
+  DoorSingleItem,
+  DoorGarageItem,
+}

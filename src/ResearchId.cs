@@ -1,0 +1,11 @@
+public enum ResearchId {
+  Base,
+  Pipes,
+  Platforms,
+  Lights,
+  OverrideModules,
+  HackSpikes,
+  PowerCellManufacture,
+  DisintegrationTool,
+  MachineMoving,
+}

@@ -1,0 +1,3 @@
+public struct SlabHeader {
+  public bool allocated;
+}

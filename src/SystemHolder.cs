@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SystemHolder : MonoBehaviour
+{
+    public static SystemHolder instance;
+    public World world;
+    public InputActionManager inputActionManager;
+    public Syncer syncer;
+    public PlayerObject playerObject;
+}
