@@ -157,6 +157,7 @@ public class ObjectPlacerInteraction: InteractionMode
     public override void ActivateMode()
     {
         base.ActivateMode();
+        toolNameElement.Add(prefabBarHolder);
         prefabBarHolder.Add(prefabBar);
         prefabBar.SelectByIndex(currentPlaceableIndex);
     }
