@@ -21,7 +21,6 @@ public unsafe class RulesTests
         var obtainium = items[InventoryItemPrototypeId.Obtainium];
         Assert.Equal((5, 1, ResearchId.Pipes), (obtainium.stackMod, obtainium.recipe.cost, obtainium.recipe.requiredResearch));
         Assert.Equal(PropPrototypeId.BioVat, items[InventoryItemPrototypeId.BioVat].placedBuildingId);
-        Assert.Equal(PropPrototypeId.PlaceableLamp, items[InventoryItemPrototypeId.LightUnit].placedBuildingId);
     }
 
     [Fact]

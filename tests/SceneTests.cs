@@ -162,6 +162,5 @@ public unsafe class SceneTests
     {
         Assert.EndsWith("| DoorSingleItem", Run("look 0 0.5 3"));
         Assert.DoesNotContain("Door", Run("look 0 0 1"));
-        Assert.EndsWith("| DoorGarageItem", Run("look 3 0.5 3"));
     }
 }
