@@ -65,16 +65,15 @@ namespace UnityEngine.UIElements
     public enum DisplayStyle { Flex, None }
     public enum StyleKeyword { Auto }
 
+    // Nothing is drawn, so what these are made from is not kept.
     public struct StyleBackground
     {
-        public Sprite sprite;
-        public StyleBackground(Sprite sprite) { this.sprite = sprite; }
+        public StyleBackground(Sprite sprite) { }
     }
 
     public struct StyleLength
     {
-        public StyleKeyword keyword;
-        public StyleLength(StyleKeyword keyword) { this.keyword = keyword; }
+        public StyleLength(StyleKeyword keyword) { }
     }
 
     public class UxmlFactory<T> { }

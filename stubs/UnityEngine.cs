@@ -253,7 +253,7 @@ namespace UnityEngine
     public class Material : Object { }
     public class MeshRenderer : Component { public Material material; }
     public class Camera : Behaviour { }
-    public struct Color { public float r, g, b, a; }
+    public struct Color { }
 
     public static class Debug
     {
