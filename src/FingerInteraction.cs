@@ -97,7 +97,8 @@ public class FingerInteraction : InteractionMode
 
         
 
-        if (Input.GetKeyDown(KeyCode.Mouse0) && _highlighted && _highlighted.GetComponent<IInteractable>() != null)
+        if (Input.GetKeyDown(KeyCode.Mouse0) && _highlighted && _highlighted.GetComponent<IInteractable>() != null
+            && _highlighted.GetComponent<IInteractable>().IsInteractable(this))
         {
             InteractWithHighlighted();
         }

@@ -6,7 +6,7 @@ using UnityEngine.UIElements;
 using Color = UnityEngine.Color;
 
 public class QuestLogElement : VisualElement {
-  new public class UxmlFactory : UxmlFactory<VisualElements.ToolbarElement> {
+  new public class UxmlFactory : UxmlFactory<QuestLogElement> {
   }
 
   private Sequence _tween;

@@ -23,19 +23,21 @@ public unsafe class RulesTests
         Assert.Equal(PropPrototypeId.BioVat, items[InventoryItemPrototypeId.BioVat].placedBuildingId);
     }
 
-    [Fact]
-    public void MazeReachesEveryCellWithinClosedEdges()
+    [Theory]
+    [InlineData(7, 5)]
+    [InlineData(3, 7)]
+    public void MazeReachesEveryCellWithinClosedEdges(int width, int height)
     {
         var maze = new LevelGeneratorSystem();
         var (console, drawn) = (Console.Out, new StringWriter());
         Console.SetOut(drawn);
-        maze.generate(7, 5);
+        maze.generate(width, height);
         Console.SetOut(console);
 
         var lines = drawn.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(2 * 5, lines.Length);
+        Assert.Equal(2 * height, lines.Length);
         Assert.All(lines, line => Assert.EndsWith("#", line));
-        Assert.Equal(new string('#', 2 * 7), lines[^1]);
+        Assert.Equal(new string('#', 2 * width), lines[^1]);
         var seen = new HashSet<(int, int)> { (0, 0) };
         var todo = new Queue<(int x, int y)>(seen);
         while (todo.Count > 0)
@@ -46,8 +48,8 @@ public unsafe class RulesTests
                 if (maze.getOpen(x, y, d) && seen.Add((nx, ny))) todo.Enqueue((nx, ny));
             }
         }
-        Assert.Equal(7 * 5, seen.Count);
-        Assert.All(seen, p => Assert.True(p.Item1 is >= 0 and < 7 && p.Item2 is >= 0 and < 5));
+        Assert.Equal(width * height, seen.Count);
+        Assert.All(seen, p => Assert.True(p.Item1 >= 0 && p.Item1 < width && p.Item2 >= 0 && p.Item2 < height));
     }
 
     [Fact]
