@@ -68,7 +68,7 @@ public abstract class InteractionMode : MonoBehaviour
         newLabel.AddToClassList("hudtext");
         toolNameElement.Add(newLabel);
 
-        var leftClick = Resources.Load<Sprite>("Glyphs/KeyboardMouse/mouse_left");;
+        var leftClick = Resources.Load<Sprite>("Glyphs/KeyboardMouse/mouse_left");
         var rightClick = Resources.Load<Sprite>("Glyphs/KeyboardMouse/mouse_right");
 
         interactionPromptElement.Add(new InteractionPromptElement()

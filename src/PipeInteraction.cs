@@ -65,9 +65,8 @@ public partial class PipeInteraction: InteractionMode
 		temporaryPipeBody.refreshMesh();
 	}
 
-	private bool PipePathIsClear(Transform[] froms, Vector3 startIn, Vector3 end)
+	private bool PipePathIsClear(Transform[] froms, Vector3 start, Vector3 end)
 	{
-		var start = startIn;
 		float magnitude = (start - end).magnitude - 0.51f;
 		Vector3 direction = (end - start).normalized;
 
