@@ -68,7 +68,6 @@ public class ObjectPlacerInteraction: InteractionMode
         
         prefabBar.Add(prevPromptThing);
 
-        int i = 0;
         foreach (var option in buildingOptions)
         {
             var square = new VisualElement()
@@ -78,7 +77,6 @@ public class ObjectPlacerInteraction: InteractionMode
             square.AddToClassList("square-icon");
             square.style.backgroundImage = new StyleBackground(Resources.Load<Sprite>("Sprites/icon-"+option.ToString().ToLower()));
             prefabBar.AddSelectableElementToArray(square);
-            i++;
         }
         
         prefabBar.Add(nextPromptThing);
