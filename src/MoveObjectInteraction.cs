@@ -78,8 +78,8 @@ public class MoveObjectInteraction : InteractionMode
 		    {
 			    var world = SystemHolder.instance.world;
 			    var propHandle = movable.GetHandle();
-			    var prefab = world.get(propHandle)->prototypeId;
-			    ChangeLeftClickPrompt($"Move ({prefab})", true);
+			    var prototypeId = world.get(propHandle)->prototypeId;
+			    ChangeLeftClickPrompt($"Move ({prototypeId})", true);
 			    if (Input.GetMouseButtonDown(0))
 			    {
 				    currentlyMoving = new PropNetworkIdentifier(world.get(propHandle));
